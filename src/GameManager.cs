@@ -323,7 +323,8 @@ public class GameManager : MonoBehaviour
 		LOADING,
 		PLAYING,
 		PAUSED,
-		FINISHED
+		FINISHED,
+		MENU
 	}
 
 	public enum eFinalResult
