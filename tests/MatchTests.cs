@@ -212,25 +212,16 @@ public class MatchTests : GameTest
     [Fact]
     public void After_the_match_repeat_reopens_it_and_exit_or_escape_go_to_the_menu()
     {
-        Finished(RowManager.eType.PLAYER);
-        Assert.Equal("Victory", TextOf("Result"));
-        Run("click Repeat");
-        Wait(0.1f);
-        Assert.Equal("load", SceneName);
-        Wait(1.5f);
-        Assert.Equal("main", SceneName);
-
-        Finished(RowManager.eType.PLAYER);
-        Run("click Exit");
-        Wait(0.1f);
-        Assert.Equal("load", SceneName);
-        Wait(1.5f);
-        Assert.Equal("menu", SceneName);
-
-        Finished(RowManager.eType.PLAYER);
-        Run("key Escape");
-        Wait(1.6f);
-        Assert.Equal("menu", SceneName);
+        foreach ((string command, string next) in new[] { ("click Repeat", "main"), ("click Exit", "menu"), ("key Escape", "menu") })
+        {
+            Finished(RowManager.eType.PLAYER);
+            Assert.Equal("Victory", TextOf("Result"));
+            Run(command);
+            Wait(0.1f);
+            Assert.Equal("load", SceneName);
+            Wait(1.5f);
+            Assert.Equal(next, SceneName);
+        }
     }
 
     [Fact]

@@ -30,7 +30,7 @@ namespace UnityEngine
         private Material m_material = new Material();
 
         public bool enabled { get; set; } = true;
-        public Material material { get { return m_material; } set { m_material = value; } }
+        public Material material { get { return m_material; } }
 
         internal override Component Clone()
         {

@@ -36,7 +36,6 @@ namespace UnityEngine
                 AsyncOperation done = async;
                 Load(done.scene);
                 done.progress = 1f;
-                done.isDone = true;
             }
             else if (s_pending != null)
             {
@@ -102,7 +101,7 @@ namespace UnityEngine
             }
 
             List<GameObject> old = Objects();
-            foreach (GameObject go in old) Sleep(go);
+            foreach (GameObject root in roots.ToList()) Sleep(root);
             foreach (MonoBehaviour mb in old.SelectMany(go => go.components.OfType<MonoBehaviour>()))
                 if (mb.awoken) mb.Send("OnDestroy");
             roots.Clear();
