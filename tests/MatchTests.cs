@@ -31,6 +31,15 @@ public class MatchTests : GameTest
         return game;
     }
 
+    /// <summary>The match is over with that result, its text and both lane counts shown.</summary>
+    private static void AssertResult(GameManager game, GameManager.eFinalResult result, string text, string playerLanes, string enemyLanes)
+    {
+        Assert.Equal(GameManager.eState.FINISHED, game.CurrentState);
+        Assert.Equal(result, game.FinalResult);
+        Assert.Equal(text, TextOf("Result"));
+        Assert.Equal((playerLanes, enemyLanes), (TextOf("PlayerLanes"), TextOf("EnemyLanes")));
+    }
+
     [Fact]
     public void Match_starts_covered_counts_down_then_fades_in_and_plays()
     {
@@ -150,10 +159,7 @@ public class MatchTests : GameTest
         Assert.True(Find<Animator>("Timer").GetCurrentAnimatorStateInfo(0).IsName("ALERT"));
 
         Wait(10.5f);
-        Assert.Equal(GameManager.eState.FINISHED, game.CurrentState);
-        Assert.Equal(GameManager.eFinalResult.PLAYER, game.FinalResult);
-        Assert.Equal("Victory", TextOf("Result"));
-        Assert.Equal(("1", "0"), (TextOf("PlayerLanes"), TextOf("EnemyLanes")));
+        AssertResult(game, GameManager.eFinalResult.PLAYER, "Victory", "1", "0");
     }
 
     [Fact]
@@ -161,16 +167,11 @@ public class MatchTests : GameTest
     {
         GameManager game = Finished(RowManager.eType.ENEMY);
         Assert.True(game.CurrentGameTime < game.MAX_GAME_TIME);
-        Assert.Equal(GameManager.eFinalResult.ENEMY, game.FinalResult);
-        Assert.Equal("Defeat", TextOf("Result"));
-        Assert.Equal(("0", "5"), (TextOf("PlayerLanes"), TextOf("EnemyLanes")));
+        AssertResult(game, GameManager.eFinalResult.ENEMY, "Defeat", "0", "5");
 
         game = Match(() => PlayerPrefs.SetInt("CurrentLanguage", (int)SystemLanguage.Spanish), false, false);
         Wait(29.5f);
-        Assert.Equal(GameManager.eState.FINISHED, game.CurrentState);
-        Assert.Equal(GameManager.eFinalResult.TIE, game.FinalResult);
-        Assert.Equal("Empate", TextOf("Result"));
-        Assert.Equal(("0", "0"), (TextOf("PlayerLanes"), TextOf("EnemyLanes")));
+        AssertResult(game, GameManager.eFinalResult.TIE, "Empate", "0", "0");
     }
 
     [Fact]
