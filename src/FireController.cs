@@ -143,9 +143,8 @@ public class FireController : MonoBehaviour
         }
     }
     /// <summary>
-    /// Counts only time spent in PLAYING, scaled by timeScale. Frames outside PLAYING are not
-    /// counted, and oldTime is not advanced during them, so the first PLAYING frame afterwards adds
-    /// the whole gap.
+    /// Counts only time spent in PLAYING, in scaled time. oldTime advances on every frame, so frames
+    /// outside PLAYING add nothing when play resumes.
     /// </summary>
     private IEnumerator WaitForCustomSeconds(float waitTime)
     {
@@ -160,9 +159,9 @@ public class FireController : MonoBehaviour
             if(m_game.CurrentState == GameManager.eState.PLAYING)
             {
                 // For example, at timeScale 0.5 the 0.5 s wait takes 1 s of real time.
-                lerpTime += (Time.time - oldTime) * Time.timeScale;
-                oldTime = Time.time;
+                lerpTime += Time.time - oldTime;
             }
+            oldTime = Time.time;
         }
     }
 

@@ -32,7 +32,7 @@ public class LanguageManager : MonoBehaviour
 	{
 		// Built lazily here too, since another component may call this before this Awake runs.
 		if (m_dic == null || m_dic.Count <= 0)
-		{ CreateDictionary(Application.systemLanguage); }
+		{ CreateDictionary((SystemLanguage) PlayerPrefs.GetInt("CurrentLanguage", (int) Application.systemLanguage)); }
 
 		// Checking
 		if (!m_dic.ContainsKey(code)) {
@@ -133,8 +133,7 @@ public class LanguageManager : MonoBehaviour
 
 		// Save
 		m_language = language;
-		// Every rebuild stores the choice, so the system-language fallback in GetFromCode also
-		// overwrites the saved preference.
+		// Every rebuild stores the choice.
 		PlayerPrefs.SetInt("CurrentLanguage", (int)m_language);
 
 		// Updating translation

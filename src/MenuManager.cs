@@ -69,6 +69,7 @@ public class MenuManager : MonoBehaviour
     private MenuManager.eState m_state;
 
     private Coroutine m_coroutineChangingStateToTitle = null;
+    private Coroutine m_coroutineStartingGame = null;
 
 
 
@@ -112,11 +113,11 @@ public class MenuManager : MonoBehaviour
 
     /// <summary>
     /// Ignored while the fade back to the title is running, so a game cannot start from a menu that
-    /// is being torn down.
+    /// is being torn down, and once a game is starting.
     /// </summary>
     public void OnButtonStartGame()
     {
-        if (m_coroutineChangingStateToTitle != null)
+        if (m_coroutineChangingStateToTitle != null || m_coroutineStartingGame != null)
         {
             return;
         }
@@ -224,7 +225,7 @@ public class MenuManager : MonoBehaviour
 
     private void StartGame()
     {
-        StartCoroutine(StartingGame());
+        m_coroutineStartingGame = StartCoroutine(StartingGame());
     }
 
     private void StartAnimErrorColor()

@@ -35,8 +35,7 @@ public class Reposition : MonoBehaviour
 
     private eRatio GetCurrentRatio()
     {
-        // This is width over height (about 1.78 on 1920x1080), compared against height-over-width
-        // constants, so the exact matches do not fire and the closer constant wins.
+        // Width over height, so a 1080 × 1920 portrait screen gives 0.5625, exactly 9/16.
         float currentRatio = 1.0f * (float)Screen.width / (float)Screen.height;
 
         if (currentRatio == RATIO_16_9)

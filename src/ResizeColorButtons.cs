@@ -42,8 +42,7 @@ public class ResizeColorButtons : MonoBehaviour
 
     private eRatio GetCurrentRatio()
     {
-        // Computes width over height, e.g. 1920/1080 gives 1.78, so it never equals the constants
-        // above and the nearest-value test always chooses.
+        // Width over height, so a 1080 × 1920 portrait screen gives 0.5625, exactly 9/16.
         float currentRatio = 1.0f * (float)Screen.width / (float)Screen.height;
 
         if (currentRatio == RATIO_16_9)

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -153,6 +154,19 @@ public class MenuTests : GameTest
         Wait(0.1f);
         Assert.True(Find<Toggle>("Spanish").isOn);
         Assert.False(Find<Toggle>("English").isOn);
+
+        // A manager asked for a text before its Awake, as on an inactive object, reads the saved choice.
+        LanguageManager scene = Object.FindObjectOfType<LanguageManager>();
+        GameObject inactive = new GameObject("InactiveLanguage");
+        inactive.SetActive(false);
+        LanguageManager early = inactive.AddComponent<LanguageManager>();
+        foreach (string field in new[] { "m_translates", "m_texts" })
+        {
+            FieldInfo f = typeof(LanguageManager).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+            f.SetValue(early, f.GetValue(scene));
+        }
+        Assert.Equal("Empezar", early.GetFromCode("start"));
+        Assert.Equal((int)SystemLanguage.Spanish, PlayerPrefs.GetInt("CurrentLanguage"));
     }
 
     [Fact]
