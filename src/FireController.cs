@@ -148,10 +148,10 @@ public class FireController : MonoBehaviour
     /// </summary>
     private IEnumerator WaitForCustomSeconds(float waitTime)
     {
-        float lerpTime = 0;
+        float waitedTime = 0;
         float oldTime = Time.time;
 
-        while(lerpTime < waitTime)
+        while(waitedTime < waitTime)
         {
             yield return new WaitForEndOfFrame();
 
@@ -159,7 +159,7 @@ public class FireController : MonoBehaviour
             if(m_game.CurrentState == GameManager.eState.PLAYING)
             {
                 // For example, at timeScale 0.5 the 0.5 s wait takes 1 s of real time.
-                lerpTime += Time.time - oldTime;
+                waitedTime += Time.time - oldTime;
             }
             oldTime = Time.time;
         }

@@ -302,20 +302,20 @@ public class GameManager : MonoBehaviour
 
 	private void Log(object message)
 	{
-		string arg = "PR - " + GetType().Name.Split(' ')[0];
-		Debug.Log(arg + " :: " + message);
+		string className = "PR - " + GetType().Name.Split(' ')[0];
+		Debug.Log(className + " :: " + message);
 	}
 
 	private void Warning(object message)
 	{
-		string arg = "PR - " + GetType().Name.Split(' ')[0];
-		Debug.LogWarning(arg + " :: " + message);
+		string className = "PR - " + GetType().Name.Split(' ')[0];
+		Debug.LogWarning(className + " :: " + message);
 	}
 
 	private void Error(object message)
 	{
-		string arg = "PR - " + GetType().Name.Split(' ')[0];
-		Debug.LogError(arg + " :: " + message);
+		string className = "PR - " + GetType().Name.Split(' ')[0];
+		Debug.LogError(className + " :: " + message);
 	}
 
 	public enum eState

@@ -14,7 +14,7 @@ public class LanguagePanel : MonoBehaviour
 	// ------[ Unity Call ]-------
 	void Start()
 	{
-		int _method = -1;
+		int _index = -1;
 
 		switch (m_langManager.CurrentLanguage)
 		{
@@ -22,18 +22,18 @@ public class LanguagePanel : MonoBehaviour
 			default:
 				// Index order must be 0 = English, 1 = Spanish; any other language shows as
 				// English, as LanguageManager does.
-				_method = 0;
+				_index = 0;
 				break;
 
 			case SystemLanguage.Spanish:
-				_method = 1;
+				_index = 1;
 				break;
 		}
 
 		try
 		{
-			m_toggleList[_method].isOn = true;
-			m_toggleList[_method].group.NotifyToggleOn(m_toggleList[_method]);
+			m_toggleList[_index].isOn = true;
+			m_toggleList[_index].group.NotifyToggleOn(m_toggleList[_index]);
 		}
 		catch (Exception e)
 		{ Error("Language toggle error :: " + e.Message); }

@@ -93,10 +93,10 @@ public class ManagerUI : MonoBehaviour
 
     private void UpdateButtonList(GameManager.eState state)
     {
-        // True in TAP mode: the on-screen buttons replace swiping.
-        bool swipe = (InputMethod == eInputMethod.TAP);
+        // In TAP mode the on-screen buttons replace swiping.
+        bool tap = (InputMethod == eInputMethod.TAP);
         for (int i = 0; i < m_dirButtonList.Length; i++)
-            m_dirButtonList[i].SetActive((state == GameManager.eState.PLAYING) && swipe);
+            m_dirButtonList[i].SetActive((state == GameManager.eState.PLAYING) && tap);
     }
     #endregion
     #region [Prints]

@@ -150,7 +150,7 @@ public class RowManager : MonoBehaviour
     private bool SetChildRenders()
     {
         // Initializes
-        int index = 0;
+        int count = 0;
         m_childRenders = new Renderer[2];
 
         // Gets the list of children and assigns the correct objects to the corresponded variables
@@ -160,22 +160,22 @@ public class RowManager : MonoBehaviour
             if (renders[i].name.Contains("Cube0")) // m_render
             {
                 m_render = renders[i];
-                index++;
+                count++;
             }
             else if (renders[i].name.Contains("Up")) // m_childRenders[0]
             {
                 m_childRenders[0] = renders[i];
-                index++;
+                count++;
             }
             else if (renders[i].name.Contains("Down")) // m_childRenders[1]
             {
                 m_childRenders[1] = renders[i];
-                index++;
+                count++;
             }
         }
         // The count includes duplicates, so two "Up" renderers and no "Down" still make three and
         // pass while leaving a slot null.
-        if (index != 3)
+        if (count != 3)
             return false;
 
         return true;

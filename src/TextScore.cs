@@ -29,11 +29,10 @@ public class TextScore : MonoBehaviour
 
     #region [Auxiliar Methods]
     #region [Getters Setters]    
-    public void ChangeScore(int newScore, Color currentColor)
+    public void ChangeScore(int scoreChange, Color currentColor)
     {
-        // newScore is a change added to the total, not a replacement; the total never drops below
-        // 0.
-        m_score += newScore;
+        // The change is added to the total, which never drops below 0.
+        m_score += scoreChange;
         if (m_score < 0)
             m_score = 0;
 

@@ -47,12 +47,12 @@ public class WorldManager : MonoBehaviour
     /// </summary>
     public int GetColorNumber(Color baseColor)
     {
-        int index = 0;
+        int count = 0;
         for (int i = 0; i < m_rows.Length; i++)
             if (m_rows[i].GetBaseColor == baseColor)
-                index++;
+                count++;
 
-        return index;
+        return count;
     }
     #endregion
     #endregion
