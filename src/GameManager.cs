@@ -263,7 +263,7 @@ public class GameManager : MonoBehaviour
 		m_fadeText.SetBool("loading", true);
 
 		// await start
-		while (m_fadeText.GetCurrentAnimatorStateInfo(0).IsName("LOADING") == false)
+		while (!m_fadeText.GetCurrentAnimatorStateInfo(0).IsName("LOADING"))
 		{
 			yield return new WaitForEndOfFrame();
 		}
@@ -272,7 +272,7 @@ public class GameManager : MonoBehaviour
 		m_fadeText.SetBool("loading", false);
 
 		// await end
-		while (m_fadeText.GetCurrentAnimatorStateInfo(0).IsName("LOADING") == true)
+		while (m_fadeText.GetCurrentAnimatorStateInfo(0).IsName("LOADING"))
 		{
 			yield return new WaitForEndOfFrame();
 		}

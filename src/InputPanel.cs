@@ -17,9 +17,9 @@ public class InputPanel : MonoBehaviour
 
 		// Decided from the toggle name, so toggle names must contain "Button" or "Sliding".
 		if (t.name.Contains ("Button"))
-		{ PlayerPrefs.SetInt("InputMethod", 0); } else
+		{ PlayerPrefs.SetInt("InputMethod", (int)ManagerUI.eInputMethod.TAP); } else
 		if (t.name.Contains("Sliding"))
-		{ PlayerPrefs.SetInt("InputMethod", 1); }
+		{ PlayerPrefs.SetInt("InputMethod", (int)ManagerUI.eInputMethod.SWIPE); }
 
 	}
 
@@ -28,7 +28,7 @@ public class InputPanel : MonoBehaviour
 	{
 		// The saved value is used as an index into m_toggleList, so the list order must follow 0 =
 		// buttons, 1 = sliding.
-		int _method = PlayerPrefs.GetInt("InputMethod", 0);
+		int _method = PlayerPrefs.GetInt("InputMethod", (int)ManagerUI.eInputMethod.TAP);
 
 		// A saved value outside the list is logged instead of stopping Start.
 		try

@@ -36,9 +36,9 @@ public class ManagerUI : MonoBehaviour
     #region [Getters Setters]
     /// <summary>
     /// Read from PlayerPrefs on every access, so a change of setting takes effect without
-    /// reloading; 0 (TAP) is the default.
+    /// reloading; TAP is the default.
     /// </summary>
-    public eInputMethod InputMethod { get { return (eInputMethod)PlayerPrefs.GetInt("InputMethod", 0); } }
+    public eInputMethod InputMethod { get { return (eInputMethod)PlayerPrefs.GetInt("InputMethod", (int)eInputMethod.TAP); } }
     #endregion
     #region [UI Buttons]
     public void OnButtonRepeat()

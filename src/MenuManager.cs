@@ -170,13 +170,11 @@ public class MenuManager : MonoBehaviour
 
 
 
-        // Defaults 4 for the player and 2 for the enemy are used only when no colour has been
+        // Defaults blue for the player and red for the enemy are used only when no colour has been
         // saved yet; they differ so a first run can start without an error.
-        int tmpColor = 4;
-        m_playerColor = (PlayerController.eColor)PlayerPrefs.GetInt("PlayerColor", tmpColor);
+        m_playerColor = (PlayerController.eColor)PlayerPrefs.GetInt("PlayerColor", (int)PlayerController.eColor.BLUE);
 
-        tmpColor = 2;
-        m_enemyColor = (EnemyController.eColor)PlayerPrefs.GetInt("EnemyColor", tmpColor);
+        m_enemyColor = (EnemyController.eColor)PlayerPrefs.GetInt("EnemyColor", (int)EnemyController.eColor.RED);
         
         
         

@@ -83,9 +83,9 @@ public class PlayerController : MonoBehaviour
 
         UpdatePosition(m_row);
         m_timer = 0.0f;
-        // The stored colour index defaults to 1, which is WHITE in eColor; reordering the enum
-        // changes what saved values mean.
-        m_colorType = (eColor)PlayerPrefs.GetInt("PlayerColor", 1);
+        // The stored colour index defaults to WHITE; reordering the enum changes what saved values
+        // mean.
+        m_colorType = (eColor)PlayerPrefs.GetInt("PlayerColor", (int)eColor.WHITE);
         m_color.SetCurrentType(ColorManager.eType.SOLDIER, GetMainColor(m_colorType));
         Renderer[] renders = GetComponentsInChildren<Renderer>();
         // Each access to renderer.material creates a per-renderer material instance, so this tint

@@ -36,7 +36,7 @@ public class Reposition : MonoBehaviour
     private eRatio GetCurrentRatio()
     {
         // Width over height, so a 1080 × 1920 portrait screen gives 0.5625, exactly 9/16.
-        float currentRatio = 1.0f * (float)Screen.width / (float)Screen.height;
+        float currentRatio = (float)Screen.width / Screen.height;
 
         if (currentRatio == RATIO_16_9)
         {

@@ -18,7 +18,7 @@ public class ResizeColorButtons : MonoBehaviour
     private RectTransform m_transform;
 
     /// <summary>
-    /// Stored as height over width: 9/16 = 0.5625, 10/16 = 0.625.
+    /// Stored as the portrait screen's width over height: 9/16 = 0.5625, 10/16 = 0.625.
     /// </summary>
     private readonly float RATIO_16_9 = 0.5625f;
     private readonly float RATIO_16_10 = 0.625f;
@@ -43,7 +43,7 @@ public class ResizeColorButtons : MonoBehaviour
     private eRatio GetCurrentRatio()
     {
         // Width over height, so a 1080 × 1920 portrait screen gives 0.5625, exactly 9/16.
-        float currentRatio = 1.0f * (float)Screen.width / (float)Screen.height;
+        float currentRatio = (float)Screen.width / Screen.height;
 
         if (currentRatio == RATIO_16_9)
         {

@@ -28,7 +28,7 @@ public class TurretColor : MonoBehaviour
 
         for (int i = 0; i < m_animList.Length; i++)
         {
-            m_animList[i].SetBool(KEY_ANIM_SELECTED, (i == (int)selected));
+            m_animList[i].SetBool(KEY_ANIM_SELECTED, (i == selected));
         }
     }
 

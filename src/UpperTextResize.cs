@@ -50,7 +50,7 @@ public class UpperTextResize : MonoBehaviour
     private eRatio GetCurrentRatio()
     {
         // Width over height, so a 1080 × 1920 portrait screen gives 0.5625, exactly 9/16.
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
 
         if (ratio == RATIO_16_9)
             return eRatio.RATIO_16_9;
