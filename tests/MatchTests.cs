@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 9 to 16: the match in the main scene, and the rules it rests on.</summary>
+/// <summary>The match in the main scene, and the rules it rests on.</summary>
 public class MatchTests : GameTest
 {
     private static readonly Color RED = new Color(1f, 0f, 0f);

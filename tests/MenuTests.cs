@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 8: the loading screen and the menu.</summary>
+/// <summary>The loading screen and the menu.</summary>
 public class MenuTests : GameTest
 {
     private static MenuManager Menu { get { return Object.FindObjectOfType<MenuManager>(); } }
