@@ -1,7 +1,6 @@
 // The host's part: does what the engine does for the game's scripts. It registers the scenes, loads
 // "load", then reads one command a line from standard input until its end or Application.Quit().
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -78,9 +77,9 @@ public static class Program
     private static void Show()
     {
         Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
-        foreach (GameObject go in SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(Tree))
+        foreach (Transform t in SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(go => go.transform.GetComponentsInChildren<Transform>()))
         {
-            if (!go.activeInHierarchy) continue;
+            GameObject go = t.gameObject;
             Text text = go.GetComponent<Text>();
             if (text != null && text.enabled) Console.WriteLine(go.name + ": " + text.text);
             TextMesh mesh = go.GetComponent<TextMesh>();
@@ -91,13 +90,5 @@ public static class Program
             if (audio != null && audio.isPlaying)
                 Console.WriteLine(go.name + " plays " + audio.clip.name + " at " + audio.volume.ToString("0.##", CultureInfo.InvariantCulture));
         }
-    }
-
-    private static IEnumerable<GameObject> Tree(GameObject go)
-    {
-        yield return go;
-        for (int i = 0; i < go.transform.childCount; i++)
-            foreach (GameObject child in Tree(go.transform.GetChild(i).gameObject))
-                yield return child;
     }
 }

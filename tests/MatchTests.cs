@@ -230,9 +230,7 @@ public class MatchTests : GameTest
     {
         foreach ((int width, float x, float y, float quit, float bar) in new[] { (1080, -375f, 250f, 100f, 900f), (1000, -375f, 250f, 100f, 900f), (1150, -350f, 230f, 80f, 880f) })
         {
-            Fresh("menu");
-            Screen.width = width;
-            Open("menu");
+            Fresh("menu", () => Screen.width = width);
             Wait(2f);
             Run("key Escape");
             Wait(0.1f);

@@ -14,8 +14,6 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = new Vector3(1f, 1f, 1f);
 
         public Transform parent { get { return m_parent; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Vector3 position
         {
